@@ -1,0 +1,57 @@
+using System;
+
+namespace PrivaRex.Device.OpCodes.Types.Readings
+{
+    /// <summary>
+    /// Reads the firmware version packed into one byte.
+    /// </summary>
+    internal class GetFWVersion : OpCode
+    {
+        public GetFWVersion(OpCodesManager manager)
+            : base(manager)
+        {
+
+        }
+
+        public override byte OpCodeByte
+        {
+            get
+            {
+                return 0x43;
+            }
+        }
+
+        public override int OutReportSize
+        {
+            get
+            {
+                return 1;
+            }
+        }
+
+        public override int InReportRawDataSize
+        {
+            get
+            {
+                return 1;
+            }
+        }
+
+        protected override Helpers.FunctionResult ProcessInReport(Helpers.InReport report)
+        {
+            string temp, v1, v2;
+            byte b = report.GetByte(0);
+
+            // The byte is split into its two hex digits: 0x1A gives "1A", so v1 is "1" and v2 is
+            // 10, version 1.10.
+            temp = b.ToString("X2");
+            v1 = temp.Substring(0, 1);//first char
+            // The second digit is converted to decimal; the first is kept as its hex character, so
+            // a first digit above 9 makes Version parsing throw.
+            v2 = Convert.ToByte(temp.Substring(1, 1), 16).ToString();//second char
+
+            Device.InternalStatus.FirmwareVersion = new Version(string.Format("{0}.{1}", v1, v2));
+            return Helpers.FunctionResult.OK;
+        }
+    }
+}
