@@ -42,12 +42,12 @@ namespace PrivaRex.Utility
         /// <summary>
         /// Example: 100 C gives 212 F.
         /// </summary>
-        public static float ConvertCelsiusToFahrenheit(float celsius)
+        public static float ConvertCelsiusToFahrenheit(this float celsius)
         {
             return (celsius * 1.8f) + 32F;
         }
 
-        public static float ConvertFahrenheitToCelsius(float fahrenheit)
+        public static float ConvertFahrenheitToCelsius(this float fahrenheit)
         {
             return ((fahrenheit - 32F) * 5F) / 9F;
         }

@@ -471,14 +471,14 @@ namespace PrivaRex.Device.Functions
 
 	
 
-		public void SetCalibration(Calibration calibration, CallbackFunctionDelegate callback)
+		public void SetCalibration(DataStructures.Calibration calibration, CallbackFunctionDelegate callback)
 		{
 			stopReadingsTimer();
 			addToQueue(setCalibration(calibration, callback));
 			addToQueue(startReadingsTimerTask());
 		}
 
-		private Task<FunctionResult> setCalibration(Calibration calibration, CallbackFunctionDelegate callback)
+		private Task<FunctionResult> setCalibration(DataStructures.Calibration calibration, CallbackFunctionDelegate callback)
 		{
 			return new Task<FunctionResult>( () =>
 										   		{

@@ -1,0 +1,58 @@
+using System;
+using System.Runtime.Serialization;
+using PrivaRex.Device;
+using PrivaRex.Device.DataStructures;
+
+namespace PrivaRex.Device.Sensors.TC
+{
+    /// <summary>
+    /// Thermocouple of type L, adding only its fixed measuring range to the shared TC behaviour.
+    /// </summary>
+    [Serializable()]
+    public class TCL : TC, ISerializable
+    {
+        #region Init
+
+        public TCL(USD2Device device)
+            : base(device, eTCType.L)
+        {
+        }
+
+        public TCL()
+            : this(null)
+        {
+        }
+
+        #endregion
+
+        #region Get Sensors Properties
+
+        /// <summary>
+        /// A new Range is built on each read, in the sensor's current temperature unit.
+        /// </summary>
+        public override Range SensorRange
+        {
+            get { return new Range(-200F, 900F, TemperatureUnit); }
+        }
+
+        #endregion
+
+        #region Serialization
+
+        /// <summary>
+        /// Serialization constructor; TCL adds no state of its own, so the base restores
+        /// everything.
+        /// </summary>
+        public TCL(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+        }
+
+        #endregion
+    }
+}
