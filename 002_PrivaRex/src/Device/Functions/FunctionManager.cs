@@ -548,9 +548,9 @@ namespace PrivaRex.Device.Functions
 													
 			                      			{
 			                      				Task<FunctionResult> task;
-			                      				// TryTake without a timeout returns at once, so this
-			                      				// loop spins while the queue is empty.
-			                      				if (queue.TryTake(out task))
+			                      				// Waits up to 50 ms for a task, so the loop does not
+			                      				// spin and still sees IsDisconnected and IsDisposed.
+			                      				if (queue.TryTake(out task, 50))
 			                      				{
 			                      					try
 			                      					{
