@@ -84,6 +84,8 @@ namespace PrivaRex.Device
 
         public void Dispose()
         {
+            foreach (USD2Device device in connectedDevices.Values)
+                device.Dispose();
         }
 
         #endregion

@@ -77,9 +77,6 @@ namespace PrivaRex.Device.Mock
 
                     OpCodeManager.SetDisplayRange.Invoke();
                 }
-                // On success this returns before the callback below, so the callback runs only
-                // after an exception.
-                return result;
             }
             catch (Exception ex)
             {
@@ -94,7 +91,7 @@ namespace PrivaRex.Device.Mock
         protected override FunctionResult getReadingsMethod()
         {
             // Fixed readings; only the timestamp changes between calls.
-            Device.LastReadings = new Readings(Device)
+            Device.CurrentReadings = new Readings(Device)
                                       {
                                           Ambient = 23F,
                                           Current = 10F,
