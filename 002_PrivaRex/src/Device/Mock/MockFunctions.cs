@@ -21,7 +21,7 @@ namespace PrivaRex.Device.Mock
             {
                 // Runs synchronously inside the task, so the fixed configuration is already
                 // applied when the task reports OK.
-                GetConfiguration();
+                getConfigurationMethod();
                 return FunctionResult.OK;
             });
         }
