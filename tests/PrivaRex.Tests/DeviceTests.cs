@@ -42,7 +42,8 @@ namespace PrivaRex.Tests
         {
             DateTime end = DateTime.Now + Timeout;
             T item;
-            while (collection.TryTake(out item, end - DateTime.Now > TimeSpan.Zero ? end - DateTime.Now : TimeSpan.Zero))
+            TimeSpan left;
+            while ((left = end - DateTime.Now) > TimeSpan.Zero && collection.TryTake(out item, left))
             {
                 if (condition(item))
                     return item;
