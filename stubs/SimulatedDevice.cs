@@ -50,6 +50,10 @@ namespace Stubs
         /// While false nothing is answered, as by an unplugged device.
         /// </summary>
         public bool IsConnected { get; set; }
+        /// <summary>
+        /// While true Send throws, as a serial port does when its adapter is pulled.
+        /// </summary>
+        public bool FailsToWrite { get; set; }
         public bool IsDisposed { get; private set; }
         public int SerialNumber { get; set; }
         public byte Firmware { get; set; }
@@ -107,6 +111,8 @@ namespace Stubs
 
         public void Send(byte[] data, int bytesToRevieve)
         {
+            if (FailsToWrite)
+                throw new System.IO.IOException("The port cannot be written.");
             if (!IsConnected || IsDisposed)
                 return;
 

@@ -52,8 +52,7 @@ namespace Communication
                             {                                
                                 Log.Log.Write(NAME, string.Format("New Device connected on port {0}.", port));
                                 // Added before opening so a failure is removed again in
-                                // handleNewPort; if the constructor throws, the port stays listed
-                                // and is not retried.
+                                // handleNewPort, also when the constructor throws.
                                 connectedPorts.Add(port);
                                 handleNewPort(port);                                
                             }
@@ -99,7 +98,18 @@ namespace Communication
 
         private void handleNewPort(string port)
         {
-            DeviceIO deviceIO = new DeviceIO(port);
+            DeviceIO deviceIO;
+            try
+            {
+                deviceIO = new DeviceIO(port);
+            }
+            catch (Exception ex)
+            {
+                // A busy or missing port is tried again on the next pass.
+                Log.Log.Write(NAME, ex);
+                connectedPorts.Remove(port);
+                return;
+            }
             if (deviceIO.IsOpen)
             {
                 //Port OPEN                
@@ -132,15 +142,17 @@ namespace Communication
         private void invokeOnDeviceConnected(DeviceIO device)
         {
             // BeginInvoke runs handlers on the thread pool, so the scan loop does not wait; it
-            // throws if more than one handler is attached.
+            // takes a single target, so each handler is invoked on its own.
             if (OnDeviceConnected != null)
-                OnDeviceConnected.BeginInvoke(device, null, null);
+                foreach (DeviceIOConnectedDelegate handler in OnDeviceConnected.GetInvocationList())
+                    handler.BeginInvoke(device, null, null);
         }
 
         private void invokeOnDeviceDisconnected(string port)
         {
             if (OnDeviceDisconnected != null)
-                OnDeviceDisconnected.BeginInvoke(port, null, null);
+                foreach (DeviceIODisconnectedDelegate handler in OnDeviceDisconnected.GetInvocationList())
+                    handler.BeginInvoke(port, null, null);
         }
     }    
 }

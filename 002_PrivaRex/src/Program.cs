@@ -172,7 +172,11 @@ namespace PrivaRex
             Log.Log.Write(device, NAME, string.Format("Invoking device event: {0}", status));
             if (OnDeviceConnection != null)
             {
-                OnDeviceConnection.BeginInvoke(status, device, null, null);
+                // Each handler is invoked on its own, since BeginInvoke takes a single target.
+                foreach (DeviceConnectionDelegate handler in OnDeviceConnection.GetInvocationList())
+                {
+                    handler.BeginInvoke(status, device, null, null);
+                }
             }
         }
         #endregion

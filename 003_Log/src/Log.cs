@@ -76,8 +76,10 @@ namespace Log
 				Out.Flush ();
 			}
 			
+			// Each handler is invoked on its own, since BeginInvoke takes a single target.
 			if (_onLogMessage != null)
-				_onLogMessage.BeginInvoke (message, null, null);
+				foreach (LogMessageDelegate handler in _onLogMessage.GetInvocationList ())
+					handler.BeginInvoke (message, null, null);
 		}
 		
 		private static string ExceptionFormat(Exception ex)

@@ -68,7 +68,7 @@ namespace PrivaRex.Tests
         [Fact]
         public void ConnectShowsWhatTheDeviceHolds()
         {
-            var simulated = new SimulatedDevice("sim-connect", 1234567) { Tag = "Boiler 1", Damping = 3, DisplayMinimum = -10 };
+            var simulated = new SimulatedDevice("sim-connect", 1234567) { Tag = "Boiler 1", Damping = 3, DisplayMinimum = -10, Firmware = 0xA4, Flags = 0xA0 };
             try
             {
                 USD2Device device = connect(simulated);
@@ -76,7 +76,9 @@ namespace PrivaRex.Tests
                 Assert.Equal(1234567, device.Properties.SerialNumber);
                 Assert.Equal("Boiler 1", device.Properties.Tag);
                 Assert.Equal(3, device.Properties.Damping);
-                Assert.Equal(new Version(7, 4), device.Properties.FirmwareVersion);
+                Assert.Equal(new Version(10, 4), device.Properties.FirmwareVersion);
+                Assert.Equal(eOutputDirection.Regular, device.Properties.OutputDirection);
+                Assert.Equal(eFreq.Sixty, device.Properties.Frequency);
                 Assert.Equal(new Range(4, 20), device.Properties.OutputRange);
                 Assert.Equal(new Range(-10, 100), device.Properties.DisplayRange);
                 Assert.Equal("Pt-100 4W (385)", device.Sensor.Name);
@@ -197,6 +199,12 @@ namespace PrivaRex.Tests
 
                 Assert.Equal(2600, simulated.Minimum);
                 Assert.Equal(2600, simulated.Maximum);
+
+                // A port that fails to write fails the job, and the next one runs once it writes again.
+                simulated.FailsToWrite = true;
+                Assert.False(Run(callback => device.Functions.ResetMinMaxReadings(callback)).IsOK);
+                simulated.FailsToWrite = false;
+                Assert.True(Run(callback => device.Functions.ResetMinMaxReadings(callback)).IsOK);
             }
             finally
             {

@@ -19,16 +19,21 @@ namespace PrivaRex.Tests
                     arrived.Set();
                 }
             };
+            var alsoArrived = new ManualResetEventSlim();
+            Log.LogMessageDelegate second = msg => alsoArrived.Set();
             Log.Log.OnLogMessage += handler;
+            Log.Log.OnLogMessage += second;
             try
             {
                 Log.Log.Write("LogTests", "hello");
                 Assert.True(arrived.Wait(TimeSpan.FromSeconds(5)));
+                Assert.True(alsoArrived.Wait(TimeSpan.FromSeconds(5)));
                 Assert.Matches(@"^\d\d/\d\d/\d{4} \d\d:\d\d:\d\d\.\d{3}: Sender: 'LogTests' => hello$", received);
             }
             finally
             {
                 Log.Log.OnLogMessage -= handler;
+                Log.Log.OnLogMessage -= second;
             }
         }
     }

@@ -14,11 +14,14 @@ namespace PrivaRex.Tests
             using (var program = new Program())
             {
                 var connections = new BlockingCollection<USD2Device>();
+                var alsoConnected = new BlockingCollection<USD2Device>();
                 program.OnDeviceConnection += (status, device) => connections.Add(device);
+                program.OnDeviceConnection += (status, device) => alsoConnected.Add(device);
 
                 program.AddMockDevice();
 
                 USD2Device mock = DeviceTests.Wait(connections, device => true);
+                Assert.Same(mock, DeviceTests.Wait(alsoConnected, device => true));
                 Assert.Equal("Mock Device", mock.Properties.Tag);
                 Assert.Equal("Voltage (mV)", mock.Sensor.Name);
                 var readings = new BlockingCollection<Readings>();

@@ -53,9 +53,19 @@ namespace PrivaRex.Tests
             configuration.InputUnit = eInputUnit.Percentage;
             Assert.Equal("%", pt.Unit);
 
+            Assert.Contains("Wires: 3", pt.ToString());
+
             GenericSensor resistor = new Resistor(eResistorType.Res2);
             resistor.ChangeDeviceConfiguration(new Setup());
             Assert.Equal("Ohm", resistor.Unit);
+        }
+
+        [Fact]
+        public void ToStringWithoutAConfigurationDoesNotWaitForever()
+        {
+            GenericSensor pt = new PT100385(eWireNumber.Two);
+
+            Assert.True(System.Threading.Tasks.Task.Run(() => pt.ToString()).Wait(System.TimeSpan.FromSeconds(10)));
         }
     }
 }

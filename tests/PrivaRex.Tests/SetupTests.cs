@@ -109,10 +109,29 @@ namespace PrivaRex.Tests
 
                 File.WriteAllText(file, "not a setup");
                 Assert.Null(Serializer.CryptoDeSerializeObject<Setup>(file));
+
+                Serializer.CryptoSerializeObject(file, new Marker());
+                Assert.Null(Serializer.CryptoDeSerializeObject<Setup>(file));
+                Assert.False(Marker.Loaded);
             }
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// A type that no setup file holds; it tells whether a file made the formatter load it.
+        /// </summary>
+        [Serializable]
+        private class Marker
+        {
+            internal static bool Loaded;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void onDeserialized(System.Runtime.Serialization.StreamingContext context)
+            {
+                Loaded = true;
             }
         }
 
@@ -139,10 +158,10 @@ namespace PrivaRex.Tests
                 foreach (string file in files.Skip(2))
                     LastUsedFiles.AddFile(file);
                 LastUsedFiles.AddFile(files[3]);
-                Assert.Equal(files.Skip(2), LastUsedFiles.List);
+                Assert.Equal(new[] { files[2], files[4], files[5], files[3] }, LastUsedFiles.List);
 
                 LastUsedFiles.RemoveFile(files[4]);
-                Assert.Equal(new[] { files[2], files[3], files[5] }, LastUsedFiles.List);
+                Assert.Equal(new[] { files[2], files[5], files[3] }, LastUsedFiles.List);
                 Assert.Equal(LastUsedFiles.List, Serializer.CryptoDeSerializeObject<SlidingBuffer<string>>(Path.Combine(folder, "settings.con")));
             }
             finally

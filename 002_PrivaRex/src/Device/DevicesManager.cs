@@ -42,9 +42,11 @@ namespace PrivaRex.Device
             if (result.IsOK)
             {
                 // TryAdd ignores a second device on a port already present, so no duplicate
-                // Connected event is raised.
+                // Connected event is raised; that device is disposed.
                 if (connectedDevices.TryAdd(device.OpCodeManager.DeviceIO.Port, device))
                     parent.invokeOnDeviceConnection(eConnectionStatus.Connected, device);
+                else
+                    device.Dispose();
             }
             else
                 handleRecognitationProblems(device);

@@ -1,6 +1,10 @@
 namespace PrivaRex.Utility
 {
+    using System;
+    using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
+    using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Security.Cryptography;
 
@@ -40,7 +44,7 @@ namespace PrivaRex.Utility
                 using (Stream stream = File.Open(filename, FileMode.Open))
                 {
                     CryptoStream cryptoStream = new CryptoStream(stream, des.CreateDecryptor(key, iv), CryptoStreamMode.Read);
-                    BinaryFormatter binaryFormatter = new BinaryFormatter();
+                    BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new FileTypesBinder() };
                     objectToSerialize = (T)binaryFormatter.Deserialize(cryptoStream);
                 }
 
@@ -84,11 +88,33 @@ namespace PrivaRex.Utility
             T objectToSerialize;
             using (Stream stream = File.Open(filename, FileMode.Open))
             {
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new FileTypesBinder() };
                 objectToSerialize = (T)binaryFormatter.Deserialize(stream);
             }
 
             return objectToSerialize;
+        }
+
+        /// <summary>
+        /// Binds only the types that setup and settings files hold: this library's own types and
+        /// the framework's queue that the sliding buffer keeps. Any other type stops the load.
+        /// </summary>
+        private sealed class FileTypesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName), false);
+                if (type == null || !isFileType(type))
+                    throw new SerializationException(string.Format("Type {0} is not allowed in this file.", typeName));
+                return type;
+            }
+
+            private static bool isFileType(Type type)
+            {
+                if (type.IsGenericType && !type.GetGenericArguments().All(argument => argument == typeof(string) || isFileType(argument)))
+                    return false;
+                return type.Assembly == typeof(Serializer).Assembly || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Queue<>));
+            }
         }
     }
 }

@@ -45,9 +45,10 @@ namespace PrivaRex.Utility
         {
             lock (locker)
             {
+                // An item already held moves to the newest place.
                 if (_queue.ToList().Exists(item1 => item1.ToString().Equals(item)))
                 {
-                    return;
+                    Remove(item);
                 }
 
                 if (_queue.Count == _maxCount)

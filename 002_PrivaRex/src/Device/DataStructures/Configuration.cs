@@ -293,9 +293,12 @@ namespace PrivaRex.Device.DataStructures
 		/// <returns>A clone of the configuration.</returns>
 		public object Clone()
 		{
-			// DeepClone copies through serialization, so only the fields written by GetObjectData
-			// survive.
-			return this.DeepClone<Configuration>();
+			// DeepClone copies through serialization, which writes only the fields of GetObjectData,
+			// so the output direction and frequency are copied after it.
+			Configuration clone = this.DeepClone<Configuration>();
+			clone.OutputDirection = OutputDirection;
+			clone.Frequency = Frequency;
+			return clone;
 		}
 
 		#endregion
@@ -305,7 +308,7 @@ namespace PrivaRex.Device.DataStructures
 		public Configuration (SerializationInfo info, StreamingContext context)
 		{
 			// Key names must match GetObjectData exactly; OutputDirection and Frequency are not
-			// stored and come back as defaults.
+			// stored and come back as defaults (Clone copies them).
 			SerialNumber = (int)info.GetValue("SerialNumber", typeof(int));
 			Tag = (string)info.GetValue("Tag", typeof(string));
 			BurnOut = (eBurnOut)info.GetValue("BurnOut", typeof(eBurnOut));

@@ -132,7 +132,10 @@ namespace PrivaRex.Device.Functions
 			                             				// polling tells a non-responding port from a working
 			                             				// one.
 			                             				runFunction(OpCodeManager.GetSerialNumber);
-			                             				this.getConfigurationMethod();
+			                             				if (!this.getConfigurationMethod().IsOK)
+			                             				{
+			                             					return FunctionResult.UnSupportedDevice;
+			                             				}
 			                             				startReadingsTimer();
 			                             			}
 			                             			return functionResult;
@@ -673,7 +676,10 @@ namespace PrivaRex.Device.Functions
 
 			                      				if (OnDisconnectionDeviceName != null)
 			                      				{
-			                      					OnDisconnectionDeviceName.BeginInvoke(true, deviceName, Device.ToString(), null, null);
+			                      					foreach (ConnectionDeviceNameDelegate cb in OnDisconnectionDeviceName.GetInvocationList())
+			                      					{
+			                      						cb.BeginInvoke(true, deviceName, Device.ToString(), null, null);
+			                      					}
 			                      				}
 
 			                      				// A fresh listener is needed because the previous
@@ -715,13 +721,20 @@ namespace PrivaRex.Device.Functions
 			this.stopReadingsTimer();
 			this.startSearchingTimer();
 			
+			// Each handler is invoked on its own, since BeginInvoke takes a single target.
 			if (OnDisconnection != null)
 			{
-				OnDisconnection.BeginInvoke(this.Device, null, null);
+				foreach (DisconnectionDelegate cb in OnDisconnection.GetInvocationList())
+				{
+					cb.BeginInvoke(this.Device, null, null);
+				}
 			}
 			if (OnDisconnectionDeviceName != null)
 			{
-				OnDisconnectionDeviceName.BeginInvoke(false, deviceName, Device.ToString(), null, null);
+				foreach (ConnectionDeviceNameDelegate cb in OnDisconnectionDeviceName.GetInvocationList())
+				{
+					cb.BeginInvoke(false, deviceName, Device.ToString(), null, null);
+				}
 			}
 		}
 

@@ -108,8 +108,17 @@ namespace PrivaRex.Device.OpCodes
         public virtual FunctionResult Invoke(object param = null)
         {
             // The result is still reported as Disposed if disposal happens while the command is
-            // waiting.
-            FunctionResult result = invoke();
+            // waiting. A failure to send comes back as an error result, so IsRunning is cleared
+            // and EndInvoke runs.
+            FunctionResult result;
+            try
+            {
+                result = invoke();
+            }
+            catch (OpCodeException ex)
+            {
+                result = new FunctionResult(eResult.ERROR) { ErrorMessage = ex.Message };
+            }
 
             if (this.IsDisposed)
                 result = FunctionResult.Disposed;
@@ -142,7 +151,7 @@ namespace PrivaRex.Device.OpCodes
             if (!(res = Initialize()).IsOK)
                 return res;
 
-            // Any failure while sending surfaces as OpCodeException, not as a result.
+            // Any failure while sending surfaces as OpCodeException, which Invoke turns into a result.
             if (!(res = generateAndSend()).IsOK)
                 return res;
 
@@ -183,11 +192,11 @@ namespace PrivaRex.Device.OpCodes
         /// </summary>
         public void ProccessInReport(InReport report)
         {
-            // IsAcked is never set to true in this code, so every report arriving while an ack is
-            // supported takes this branch.
+            // The first report is the ack; once acked, the next one is parsed as the answer.
             if (SupportsAck && !IsAcked)
             {
                 AckResult = ProcessAck(report);
+                IsAcked = true;
 
                 if (writeToLog)
                     Log.Log.Write(Device.ToString(), Name, "acked.");
@@ -245,8 +254,9 @@ namespace PrivaRex.Device.OpCodes
             try
             {
                 OutReport report = new OutReport(this);
-                // The populate result is returned, but the report is sent even when it is not OK.
-                result = PopulateOutReport(report);
+                // A report that could not be populated is not sent.
+                if (!(result = PopulateOutReport(report)).IsOK)
+                    return result;
                 // Trimmed to the declared size; subclasses may set that size while populating.
                 report.Trim(OutReportSize);
                 // Expected reply length is the raw data plus one byte.

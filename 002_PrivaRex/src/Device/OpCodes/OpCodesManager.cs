@@ -165,7 +165,8 @@ namespace PrivaRex.Device.OpCodes
 
         /// <summary>
         /// Long-running consumer. Take blocks, so IsDisposed is checked only after a report
-        /// arrives; once the queue is disposed, Take throws inside the task.
+        /// arrives; once the queue is completed on Dispose, Take throws and ends the task. A
+        /// report that fails to process is logged and the next one is taken.
         /// </summary>
         private void startListener()
         {
@@ -174,7 +175,14 @@ namespace PrivaRex.Device.OpCodes
                 while (!IsDisposed)
                 {
                     InReport incomingreport = ReportsQueue.Take();
-                    proccessReport(incomingreport);
+                    try
+                    {
+                        proccessReport(incomingreport);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Log.Write("Op Codes Manager", Device, ex);
+                    }
                 }
             }, System.Threading.Tasks.TaskCreationOptions.LongRunning);
         }
@@ -246,9 +254,13 @@ namespace PrivaRex.Device.OpCodes
         /// </summary>
         public void Dispose()
         {
+            // Completing the queue on the first Dispose wakes the listener if it waits in Take.
+            bool completeQueue = !IsDisposed;
             IsDisposed = true;
             if (this.DeviceIO != null)
                 this.DeviceIO.Dispose();
+            if (completeQueue)
+                this.ReportsQueue.CompleteAdding();
             this.ReportsQueue.Dispose();
             foreach (OpCode opCode in this.OpCodes)
             {

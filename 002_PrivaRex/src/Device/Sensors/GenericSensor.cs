@@ -56,7 +56,7 @@ namespace PrivaRex.Device.Sensors
         public abstract DataStructures.Range SensorRange { get; }
         
         /// <summary>
-        /// Lets ToString block until a device configuration is assigned.
+        /// Lets ToString wait for a device configuration to be assigned.
         /// </summary>
         private ManualResetEventSlim mre = new ManualResetEventSlim();
         internal GenericSensor(USD2Device device)
@@ -200,12 +200,12 @@ namespace PrivaRex.Device.Sensors
             {
                 if (DeviceConfiguration == null)
                 {
-                    // Blocks until DeviceConfiguration is set; with none ever set this waits
-                    // indefinitely.
-                    mre.Wait();
+                    // Blocks until DeviceConfiguration is set, for up to an op code's time out; with
+                    // none set by then the unit cannot be shown and the result is empty.
+                    mre.Wait(OpCode.TIME_OUT);
                     mre = new ManualResetEventSlim();
                 }
-                return string.Format("Name: {0}{1}Range: {2}{1}Unit: {3}{1}", ToStringName, Environment.NewLine, this.SensorRange, SensorUnit);
+                return string.Format("Name: {0}{1}Range: {2}{1}Unit: {3}{1}", ToStringName, Environment.NewLine, this.SensorRange, Unit);
             }
             catch
             {

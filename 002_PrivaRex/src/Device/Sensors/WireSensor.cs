@@ -18,14 +18,14 @@ namespace PrivaRex.Device.Sensors
         {
             get
             {
-                // Name uses the raw enum value, while ToString adds 2 to show the wire count.
+                // The enum values are the wire counts.
                 return string.Format("{0}W", (int)WireNumber);
             }
         }
 
         public override string ToString()
         {
-            return string.Format("{0}Wires: {1}{2}", base.ToString(), (int)WireNumber + 2, Environment.NewLine);
+            return string.Format("{0}Wires: {1}{2}", base.ToString(), (int)WireNumber, Environment.NewLine);
         }
 
         public WireSensor(SerializationInfo info, StreamingContext context)

@@ -19,6 +19,7 @@ namespace PrivaRex.Device.OpCodes.Types.Actions
         #region Properties
 
         public eStage Stage { get; private set; }
+        private FunctionResult chainResult;
 
         public override byte OpCodeByte { get { return 0xA5; } }
         public override int OutReportSize { get { return 5; } }
@@ -52,7 +53,9 @@ namespace PrivaRex.Device.OpCodes.Types.Actions
                 // Moves from None to First, so the first report sent carries stage First.
                 setNextStage();
 
-                return base.Invoke(null);
+                chainResult = FunctionResult.OK;
+                result = base.Invoke(null);
+                return result.IsOK ? chainResult : result;
             }
             return result;
         }
@@ -78,10 +81,9 @@ namespace PrivaRex.Device.OpCodes.Types.Actions
                 if (Stage != eStage.Finiseh)
                 {
                     FunctionResult res = parent.StartSendingConfiguration.Invoke(BANK);
-                    // A failed bank start ends the chain silently, and Stage is left on the step
-                    // that was not sent.
-                    if (res.IsOK)
-                        base.Invoke(null);
+                    // A failed bank start or stage ends the chain, and Invoke returns that failure.
+                    if (!res.IsOK || !(res = base.Invoke(null)).IsOK)
+                        chainResult = res;
                 }
             }
             else

@@ -45,9 +45,8 @@ namespace PrivaRex.Device.OpCodes.Types.Readings
             // The byte is split into its two hex digits: 0x1A gives "1A", so v1 is "1" and v2 is
             // 10, version 1.10.
             temp = b.ToString("X2");
-            v1 = temp.Substring(0, 1);//first char
-            // The second digit is converted to decimal; the first is kept as its hex character, so
-            // a first digit above 9 makes Version parsing throw.
+            // Both digits are converted to decimal: 0xA4 gives version 10.4.
+            v1 = Convert.ToByte(temp.Substring(0, 1), 16).ToString();//first char
             v2 = Convert.ToByte(temp.Substring(1, 1), 16).ToString();//second char
 
             Device.InternalStatus.FirmwareVersion = new Version(string.Format("{0}.{1}", v1, v2));

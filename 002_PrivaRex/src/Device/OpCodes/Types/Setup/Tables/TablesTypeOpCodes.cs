@@ -7,7 +7,8 @@ namespace PrivaRex.Device.OpCodes.Types.Setup.Tables
 {
     /// <summary>
     /// Sends a table in chunks of up to MaximumValuesInSession values per report. EndInvoke
-    /// re-invokes until every value is sent, then state is cleared.
+    /// re-invokes until every value is sent, then state is cleared; Invoke returns the first
+    /// failure of any chunk.
     /// </summary>
     internal abstract class SendTableConfiguration : OpCode
     {
@@ -18,6 +19,7 @@ namespace PrivaRex.Device.OpCodes.Types.Setup.Tables
         }
         protected int[][] Table { get; set; }
         protected BaseAddresses Addresses { get; set; }
+        private FunctionResult chainResult;
 
         protected abstract byte Bank { get; }
         protected abstract byte ValueSize { get; }
@@ -52,7 +54,13 @@ namespace PrivaRex.Device.OpCodes.Types.Setup.Tables
         {
             FunctionResult result = parent.StartSendingConfiguration.Invoke(Bank);
             if (result.IsOK)
-                return base.Invoke();
+            {
+                chainResult = FunctionResult.OK;
+                result = base.Invoke();
+                return result.IsOK ? chainResult : result;
+            }
+            // A failed bank start clears the state too, so the next send starts the table again.
+            EndInvoke(result);
             return result;
         }
 
@@ -70,7 +78,7 @@ namespace PrivaRex.Device.OpCodes.Types.Setup.Tables
             {
                 // Recursion: each chunk adds a stack frame, and the bank is reopened before every
                 // chunk.
-                Invoke();
+                chainResult = Invoke();
             }
             else
             {
