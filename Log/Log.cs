@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 
 namespace Log
 {
@@ -9,32 +8,7 @@ namespace Log
 	public static class Log
 	{
 		public static TextWriter Out { get; private set; }
-		private static LogMessageDelegate _onLogMessage;
-		public static event LogMessageDelegate OnLogMessage {
-			add {
-				LogMessageDelegate expected;
-				LogMessageDelegate prevHandler = _onLogMessage;
-				do {
-					expected = prevHandler;
-					LogMessageDelegate newHandler = expected;
-					newHandler += value;
-					// Lock-free add: retry until no other thread has replaced the handler field
-					// between reading it and swapping in the combined delegate.
-					prevHandler = System.Threading.Interlocked.CompareExchange(ref _onLogMessage, newHandler, expected);
-				} while (!ReferenceEquals(prevHandler, expected));
-			}
-			remove {
-				LogMessageDelegate expected;
-				LogMessageDelegate prevHandler = _onLogMessage;
-				do {
-					expected = prevHandler;
-					LogMessageDelegate newHandler = expected;
-					newHandler -= value;
-					// Same retry loop as add, so a concurrent add or remove is never lost.
-					prevHandler = System.Threading.Interlocked.CompareExchange(ref _onLogMessage, newHandler, expected);
-				} while (!ReferenceEquals(prevHandler, expected));
-			}
-		}
+		public static event LogMessageDelegate OnLogMessage;
 
 		public static void Write(string sender, string message)
 		{
@@ -61,10 +35,10 @@ namespace Log
 			);
 		}
 		
-		public static void Write(string senser, Exception ex)
+		public static void Write(string sender, Exception ex)
 		{
 			Write (
-				senser, String.Format("Exception details:{0}{1}", Environment.NewLine, ExceptionFormat(ex))
+				sender, String.Format("Exception details:{0}{1}", Environment.NewLine, ExceptionFormat(ex))
 			);
 		}
 		
@@ -77,8 +51,8 @@ namespace Log
 			}
 			
 			// Each handler is invoked on its own, since BeginInvoke takes a single target.
-			if (_onLogMessage != null)
-				foreach (LogMessageDelegate handler in _onLogMessage.GetInvocationList ())
+			if (OnLogMessage != null)
+				foreach (LogMessageDelegate handler in OnLogMessage.GetInvocationList ())
 					handler.BeginInvoke (message, null, null);
 		}
 		
