@@ -10,7 +10,7 @@ namespace Communication
         event DataArrivedDelegate OnDataArrived;       
         string Port { get; }
 
-        void Send(byte[] data, int bytesToRevieve);        
+        void Send(byte[] data, int bytesToReceive);        
 
         bool Equals(object obj);
         void Dispose();

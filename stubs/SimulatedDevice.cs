@@ -109,7 +109,7 @@ namespace Stubs
 
         #region IDeviceIO
 
-        public void Send(byte[] data, int bytesToRevieve)
+        public void Send(byte[] data, int bytesToReceive)
         {
             if (FailsToWrite)
                 throw new System.IO.IOException("The port cannot be written.");

@@ -20,7 +20,7 @@ namespace PrivaRex.Device.Mock
 			get { return "Mock Port"; }
 		}
 
-		public void Send(byte[] data, int bytesToRevieve)
+		public void Send(byte[] data, int bytesToReceive)
 		{
 		}
 

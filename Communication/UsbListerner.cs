@@ -92,7 +92,6 @@ namespace Communication
                 return;
 
             this.IsScanning = false;
-            this.IsScanning = false;
             Log.Log.Write(NAME, "Stopped scanning for devices.");                    
         }
 
