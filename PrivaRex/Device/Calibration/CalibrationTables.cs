@@ -28,7 +28,7 @@ namespace PrivaRex.Device.Calibration
 			CalibrationFile file;
 			if (dictionary.TryGetValue(fileName, out file))
 			{
-				return dictionary[fileName];
+				return file;
 			}
 			else
 			{
@@ -85,10 +85,10 @@ namespace PrivaRex.Device.Calibration
 						// Any non-integer token makes int.Parse throw, and a blank line yields an
 						// empty array that is then indexed.
 						int[] splittedArray = line.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
-						calibrationAction(splittedArray.ToArray());
+						calibrationAction(splittedArray);
 						// The sentinel row is added to the table before the loop stops; lines
 						// after it are ignored.
-						if (Convert.ToInt32(splittedArray[0]) == 16777215)
+						if (splittedArray[0] == 16777215)
 							break;
 					}
 				}

@@ -57,7 +57,7 @@ namespace PrivaRex.Device.DataStructures
 			{
 				// Example: divider 10 and value 125 store 12.5. A zero divider gives infinity or
 				// NaN rather than throwing.
-				minimum = (float)(value / Divider);
+				minimum = value / Divider;
 			}
 		}
 
@@ -66,7 +66,7 @@ namespace PrivaRex.Device.DataStructures
 			get { return maximum; }
 			set
 			{
-				maximum = (float)(value / Divider);
+				maximum = value / Divider;
 			}
 		}
 

@@ -67,7 +67,7 @@ namespace PrivaRex.Device.DataStructures
 				if (BurnOut)
 					return 0;
 
-				return (float)((float)current / device.InternalSensor.CurrentReadingsDevider);
+				return current / device.InternalSensor.CurrentReadingsDevider;
 			}
 			internal set
 			{
@@ -94,7 +94,7 @@ namespace PrivaRex.Device.DataStructures
 		public float Ambient
 		{
 			// The raw value is in hundredths of a degree, e.g. 2350 gives 23.5.
-			get { return (float)(ambient / 100); }
+			get { return ambient / 100; }
 			internal set { ambient = value; }
 		}
 
@@ -111,7 +111,7 @@ namespace PrivaRex.Device.DataStructures
 		/// </summary>
 		public float Minimum
 		{
-			get { return (float)((float)minimum / device.InternalSensor.CurrentReadingsDevider); }
+			get { return minimum / device.InternalSensor.CurrentReadingsDevider; }
 			internal set { minimum = value; }
 		}
 
@@ -126,7 +126,7 @@ namespace PrivaRex.Device.DataStructures
 		/// </summary>
 		public float Maximum
 		{
-			get { return (float)((float)maximum / device.InternalSensor.CurrentReadingsDevider); }
+			get { return maximum / device.InternalSensor.CurrentReadingsDevider; }
 			internal set { maximum = value; }
 		}
 

@@ -229,7 +229,7 @@ namespace PrivaRex.Device.OpCodes
         {
             get
             {
-                return this.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Cast<System.Reflection.FieldInfo>()
+                return this.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                         .Where(field => field.FieldType.IsSubclassOf(typeof(OpCode)));
             }
         }

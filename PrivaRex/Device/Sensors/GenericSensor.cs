@@ -153,10 +153,9 @@ namespace PrivaRex.Device.Sensors
 
         internal byte GetByte()
         {
-            // SingleOrDefault throws if two interfacers claim the type; if none do, x is null and
-            // GetSensorByte throws.
-            var x = Interfacers.SingleOrDefault(item => item.SupportsType(this.GetType()));
-            return x.GetSensorByte(this);
+            // SingleOrDefault throws if two interfacers claim the type; if none do, GetSensorByte is
+            // called on null and throws.
+            return Interfacers.SingleOrDefault(item => item.SupportsType(this.GetType())).GetSensorByte(this);
         }
 
         internal bool ValidateInputRange(out string errorMessage)

@@ -62,7 +62,7 @@ namespace PrivaRex.Device.OpCodes.Helpers
         /// </summary>
         public void Seal(byte size)
         {
-            SessionIndex = (byte)(Byte.MaxValue);
+            SessionIndex = Byte.MaxValue;
             FirstByte += size;
             IsFirstSession = false;
         }

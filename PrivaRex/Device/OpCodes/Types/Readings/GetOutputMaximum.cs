@@ -39,7 +39,7 @@ namespace PrivaRex.Device.OpCodes.Types.Readings
         {
             // Same scaling as the minimum: raw 20000 becomes 20.0. SendConfiguration multiplies by
             // 1000 to send it back.
-            Device.InternalStatus.OutputRange.Maximum = (float)report.GetTwoToShort(0) / (float)1000;
+            Device.InternalStatus.OutputRange.Maximum = report.GetTwoToShort(0) / 1000F;
             return Helpers.FunctionResult.OK;
         }
     }

@@ -37,9 +37,9 @@ namespace PrivaRex.Device.OpCodes.Types.Readings
 
         protected override Helpers.FunctionResult ProcessInReport(Helpers.InReport report)
         {
-            // The device sends thousandths; a raw 4000 becomes 4.0. Both operands are float so the
-            // division keeps fractions.
-            Device.InternalStatus.OutputRange.Minimum = (float)report.GetTwoToShort(0) / (float)1000;
+            // The device sends thousandths; a raw 4000 becomes 4.0. The float divisor keeps
+            // fractions.
+            Device.InternalStatus.OutputRange.Minimum = report.GetTwoToShort(0) / 1000F;
             return Helpers.FunctionResult.OK;
         }
     }

@@ -24,7 +24,7 @@ namespace PrivaRex.Device.OpCodes.Types.Readings
 
         public override byte OpCodeByte
         {
-            get { return (byte)116; }
+            get { return 116; }
         }
 
         public override int OutReportSize

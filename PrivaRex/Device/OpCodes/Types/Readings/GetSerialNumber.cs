@@ -27,7 +27,7 @@ namespace PrivaRex.Device.OpCodes.Types.Readings
 
         public override byte OpCodeByte
         {
-            get { return (byte)115; }
+            get { return 115; }
         }
 
         public override int OutReportSize

@@ -33,14 +33,14 @@ namespace PrivaRex.Device.OpCodes.Types.Readings
         {
             get
             {
-                return 19;
+                return DataStructures.Configuration.TAG_LENGTH;
             }
         }
 
         protected override Helpers.FunctionResult ProcessInReport(Helpers.InReport report)
         {
             // The tag fills the whole 19-byte answer and is read as little-endian.
-            Device.InternalStatus.Tag = report.GetString(0, 19, Helpers.Endianness.Little);
+            Device.InternalStatus.Tag = report.GetString(0, DataStructures.Configuration.TAG_LENGTH, Helpers.Endianness.Little);
             return Helpers.FunctionResult.OK;
         }
     }

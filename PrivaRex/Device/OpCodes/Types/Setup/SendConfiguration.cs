@@ -157,7 +157,7 @@ namespace PrivaRex.Device.OpCodes.Types.Setup
 
         private void addTag(OutReport report)
         {
-            report.Insert(SetupFile.Tag, (int)DataStructures.Configuration.TAG_LENGTH, 16);
+            report.Insert(SetupFile.Tag, DataStructures.Configuration.TAG_LENGTH, 16);
         }
 
         private void addCheckSum(OutReport report)

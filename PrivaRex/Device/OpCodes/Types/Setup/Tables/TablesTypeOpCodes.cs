@@ -141,7 +141,7 @@ namespace PrivaRex.Device.OpCodes.Types.Setup.Tables
         private void addSize(OutReport report, byte size)
         {
             if (!Addresses.HasNext)
-                size |= (byte)0x80;
+                size |= 0x80;
             report.Insert(size, 0);
         }
 
