@@ -72,19 +72,19 @@ namespace Communication
             // events is only handled once the last part arrives.
             if (serialPort.BytesToRead >= bytesToReceive)
             {
-                int BytesToRead = serialPort.BytesToRead;
-                int Index = BytesToRead;
-                byte[] dataArray = new byte[BytesToRead];
+                int bytesToRead = serialPort.BytesToRead;
+                int bytesLeft = bytesToRead;
+                byte[] dataArray = new byte[bytesToRead];
                 // Stops early if the port closes mid-read; the unread tail of dataArray then stays
                 // zero.
-                while (serialPort.IsOpen && Index > 0)
+                while (serialPort.IsOpen && bytesLeft > 0)
                 {
-                    // Fills from index 0 upwards, since Index counts down from BytesToRead.
-                    dataArray[dataArray.Length - Index] = (byte)serialPort.ReadByte();
-                    Index--;
+                    // Fills from index 0 upwards, since bytesLeft counts down from bytesToRead.
+                    dataArray[dataArray.Length - bytesLeft] = (byte)serialPort.ReadByte();
+                    bytesLeft--;
                 }
                 //InvokeOnDataArrived
-                invokeOnDataArrived(SubArray<byte>(dataArray, BytesToRead - bytesToReceive, bytesToReceive));
+                invokeOnDataArrived(SubArray<byte>(dataArray, bytesToRead - bytesToReceive, bytesToReceive));
             }
         }
 

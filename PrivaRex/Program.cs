@@ -105,8 +105,8 @@ namespace PrivaRex
                     return;
                 }
 
-                // Unsuscribes for the event.
-                unscribeUsbListernerEvents();
+                // Unsubscribes from the events.
+                unsubscribeUsbListernerEvents();
 
                 // Stops the usb listener from scanning all the ports.
                 usbListerner.StopScanning();
@@ -127,7 +127,7 @@ namespace PrivaRex
         #region Methods
 
         /// <summary>
-        /// Scribes the usb listerner events.
+        /// Subscribes the usb listerner events.
         /// </summary>
         private void subscribeUsbListernerEvents()
         {
@@ -136,9 +136,9 @@ namespace PrivaRex
         }
 
         /// <summary>
-        /// Unscribes the usb listerner events.
+        /// Unsubscribes the usb listerner events.
         /// </summary>
-        private void unscribeUsbListernerEvents()
+        private void unsubscribeUsbListernerEvents()
         {
             usbListerner.OnDeviceConnected -= this.usbListerner_OnDeviceConnected;
             usbListerner.OnDeviceDisconnected -= this.usbListerner_OnDeviceDisconnected;

@@ -8,12 +8,12 @@ namespace PrivaRex.Device.OpCodes.Helpers
     /// </summary>
     internal abstract class BaseAddresses
     {
-        public BaseAddresses(int maxValuesIsSession, int numberOfRows, int numberOfValuesInRow, byte first, byte second)
+        public BaseAddresses(int maxValuesInSession, int numberOfRows, int numberOfValuesInRow, byte first, byte second)
         {
             IsFirstSession = true;
             // Byte casts truncate, so counts above 255 wrap around.
             NumberOfValuesInRow = (byte)numberOfValuesInRow;
-            MaximumValuesInSession = maxValuesIsSession;
+            MaximumValuesInSession = maxValuesInSession;
             NumberOfRows = (byte)numberOfRows;
             FirstByte = first;
             SecondByte = second;

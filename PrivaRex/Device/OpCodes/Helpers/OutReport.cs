@@ -26,16 +26,16 @@ namespace PrivaRex.Device.OpCodes.Helpers
 
         #region Ports Values Setters
 
-        public void Insert(byte b, int posiotion)
+        public void Insert(byte b, int position)
         {
-            data[posiotion] = b;
+            data[position] = b;
         }
 
-        public void Insert(byte[] arr, int posiotion)
+        public void Insert(byte[] arr, int position)
         {
             for (int i = 0; i < arr.Length; i++)
             {
-                data[posiotion + i] = arr[i];
+                data[position + i] = arr[i];
             }
         }
 

@@ -22,10 +22,9 @@ namespace PrivaRex.Device.OpCodes.Helpers.Addresses
             return GetMatrixIndexes(GlobalIndex, (byte)(NumberOfValues / NumberOfRows));
         }
 
-        private static Tuple<int, int> GetMatrixIndexes(int index, byte valueSize)
+        private static Tuple<int, int> GetMatrixIndexes(int index, byte valuesInRow)
         {
-            // The parameter is a column count despite its name.
-            return new Tuple<int, int>(index / valueSize, index % valueSize);
+            return new Tuple<int, int>(index / valuesInRow, index % valuesInRow);
         }
 
         public override byte NumberOfValues

@@ -39,15 +39,15 @@ namespace PrivaRex.Device.OpCodes.Types.Readings
 
         protected override Helpers.FunctionResult ProcessInReport(Helpers.InReport report)
         {
-            string temp, v1, v2;
+            string hexDigits, v1, v2;
             byte b = report.GetByte(0);
 
             // The byte is split into its two hex digits: 0x1A gives "1A", so v1 is "1" and v2 is
             // 10, version 1.10.
-            temp = b.ToString("X2");
+            hexDigits = b.ToString("X2");
             // Both digits are converted to decimal: 0xA4 gives version 10.4.
-            v1 = Convert.ToByte(temp.Substring(0, 1), 16).ToString();//first char
-            v2 = Convert.ToByte(temp.Substring(1, 1), 16).ToString();//second char
+            v1 = Convert.ToByte(hexDigits.Substring(0, 1), 16).ToString();//first char
+            v2 = Convert.ToByte(hexDigits.Substring(1, 1), 16).ToString();//second char
 
             Device.InternalStatus.FirmwareVersion = new Version(string.Format("{0}.{1}", v1, v2));
             return Helpers.FunctionResult.OK;
